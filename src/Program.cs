@@ -1,6 +1,7 @@
 namespace EventPoint.ConsoleAppTopics
 {
   using System;
+  using System.ServiceModel;
 
   using EventPoint.Common;
 
@@ -13,6 +14,7 @@ namespace EventPoint.ConsoleAppTopics
     private static void Main(string[] args)
     {
       string subscriptionName = "CriticalEventsConsole";
+      string serviceAddress = "http://localhost:8000/CriticalEvent";
 
       Console.Title = "EventPoint Console (Topics)";
 
@@ -29,6 +31,8 @@ namespace EventPoint.ConsoleAppTopics
       Console.WriteLine(
         "alerts broadcast over the Azure ServiceBus using topical subscriptions.");
       Console.WriteLine(String.Empty);
+
+      new ServiceHost(typeof(CriticalEventService), new Uri(serviceAddress)).Open();
 
       Console.WriteLine("Ready....");
 
