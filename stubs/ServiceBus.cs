@@ -79,7 +79,7 @@ namespace Microsoft.ServiceBus.Messaging
       return (T)new DataContractSerializer(typeof(T)).ReadObject(new MemoryStream(File.ReadAllBytes(body)));
     }
 
-    // Completed, a message counts as having had all its deliveries.
+    // A completed message counts as delivered ten times.
     public void Complete()
     {
       File.WriteAllText(record, "10");
