@@ -60,8 +60,9 @@ namespace EventPoint.ConsoleAppTopics
               // or print is never removed.
               receivedEventMessage.Complete();
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+              Console.WriteLine(exception.Message);
               // Abandon releases the lock so the message can be delivered again instead of waiting
               // for the lock to expire.
               receivedEventMessage.Abandon();

@@ -79,7 +79,6 @@ namespace Microsoft.ServiceBus.Messaging
       return (T)new DataContractSerializer(typeof(T)).ReadObject(new MemoryStream(File.ReadAllBytes(body)));
     }
 
-    // A completed message counts as delivered ten times.
     public void Complete()
     {
       File.WriteAllText(record, "10");
