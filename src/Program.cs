@@ -52,9 +52,8 @@ namespace EventPoint.ConsoleAppTopics
               EventMessage eventMessage =
                 receivedEventMessage.GetBody<EventMessage>();
 
-              var body = String.Format("[Subscr. {0}][{1}] {2}", subscriptionName,
-                                    DateTime.Now.ToLongTimeString(),eventMessage.Message);
-              Console.WriteLine(body);
+              Console.WriteLine("[Subscr. {0}][{1}] {2}", subscriptionName,
+                DateTime.Now.ToLongTimeString(), eventMessage.Message);
 
               // Complete only after the alert is printed, so a message that fails to deserialize
               // or print is never removed.
