@@ -16,7 +16,8 @@ namespace EventPoint.ConsoleAppTopics
     public void RegisterAlert(EventMessage eventMsg)
     {
       // Prints the message and its originator joined by "===".
-      Console.WriteLine (String.Format("[{0}] {1}",DateTime.Now.ToLongTimeString(),(eventMsg.Message + "===" + eventMsg.Originator)));
+      Console.WriteLine("[{0}] {1}", DateTime.Now.ToLongTimeString(),
+        eventMsg.Message + "===" + eventMsg.Originator);
     }
 
     #endregion
